@@ -91,7 +91,6 @@ public static class Program
             float.TryParse(word[2], out var y);
             Input.axes.Clear();
             Input.held.Clear();
-            Input.pressed.Clear();
             switch (word[0])
             {
                 case "w": case "s": Input.axes["Vertical"] = word[0] == "w" ? 1 : -1; break;
@@ -100,7 +99,7 @@ public static class Program
                 case "click": Input.pressed.Add("Fire1"); break;
                 case "escape": Input.held.Add("escape"); Input.pressed.Add("escape"); break;
             }
-            for (int i = 0; i < Math.Max(frames, 1); i++, Input.pressed.Clear())
+            for (int i = 0; i < Math.Max(frames, 1); i++)
                 Engine.RunFrame(1f / 60);
         }
         var status = $"at {Show(body.transform.position)}";

@@ -12,7 +12,7 @@ namespace UnityEngine
 public class Object
 {
     public virtual string name { get; set; }
-    public static void Destroy(Object obj) => (obj as Component)?.gameObject.components.Remove((Component)obj);
+    public static void Destroy(Object obj) { if (obj is Component c) c.gameObject.components.Remove(c); }
 }
 
 public class GameObject : Object
@@ -86,7 +86,7 @@ public static class QuaternionExtensions
 
 public static class Mathf { public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max); }
 
-// Set by the host before each frame.
+// Set by the host before each frame; what was pressed lasts that frame.
 public static class Input
 {
     public static readonly Dictionary<string, float> axes = new();
@@ -130,12 +130,13 @@ public static class Engine
         var scene = SceneManager.objects;
         foreach (var behaviour in scene.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList()))
         {
-            if (scene != SceneManager.objects) return;
+            if (scene != SceneManager.objects) break;
             if (!behaviour.enabled) continue;
             if (!behaviour.started) Call(behaviour, "Start");
             behaviour.started = true;
             Call(behaviour, "Update");
         }
+        Input.pressed.Clear();
     }
 
     static void Call(MonoBehaviour behaviour, string method) =>
